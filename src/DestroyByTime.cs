@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class DestroyByTime : MonoBehaviour
+{
+    public float lifetime;
+
+    void Start()
+    {
+        Destroy(gameObject, lifetime);
+    }
+}
