@@ -7,7 +7,7 @@ public class BulletMotor : MonoBehaviour
 
     private void Update()
     {
-        transform.Translate(transform.forward*25*Time.deltaTime);
+        transform.Translate(Vector3.forward*25*Time.deltaTime);
     }
 
     private void OnTriggerEnter(Collider other)

@@ -29,7 +29,7 @@ public abstract class Debugger : MonoBehaviour
 
     protected void Debugg (System.Object _debug)
     {
-        
+        if (debugger && debug) Debug.Log(_debug);
     }
     protected void Debugg(System.Object _debug, System.Object _valueDebug)
         {

@@ -16,7 +16,7 @@ public class MultiImage : MonoBehaviour
 
     public void Refresh()
     {
-        if (value > 0 && value < sprites.Count)
+        if (value > 0 && value <= sprites.Count)
             image.sprite = sprites[value - 1];
         else
             image.sprite = sprites[0];
