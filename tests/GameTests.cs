@@ -147,12 +147,16 @@ public class GameTests
         Assert.True(normal + special >= 4);
         Assert.Equal(100 - 3 * normal - 4 * special, Program.player.hp);
 
-        enemy.transform.position = new Vector3(30, 0, 30);
+        // Beyond atackRange the attacks stop; with no player in warningRange it patrols again.
+        enemy.GetComponent<NavMeshAgent>().speed = 0;
+        enemy.transform.position = new Vector3(4, 0, 0);
         Engine.Run(1.1f);
         int hp = Program.player.hp;
         Engine.Run(3);
-        Assert.Equal(1, enemy.patrol.patrolMode);
         Assert.Equal(hp, Program.player.hp);
+        enemy.transform.position = new Vector3(30, 0, 30);
+        Engine.Run(1);
+        Assert.Equal(1, enemy.patrol.patrolMode);
     }
 
     [Fact]
@@ -168,6 +172,9 @@ public class GameTests
             reached = Vector3.Distance(enemy.transform.position, npc.traget.position) <= npc.agent.stoppingDistance;
         }
         Assert.True(reached);
+        var last = npc.traget;
+        for (int frame = 0; frame < 500 && npc.traget == last; frame++) Engine.Frame();
+        Assert.Contains(npc.traget, enemy.patrol.wayPoints.Where(p => p != last));
     }
 
     [Fact]
@@ -273,6 +280,7 @@ public class GameTests
     {
         Program.Do("press Spawner StopSpawn");
         PlaceEnemy(90, 90);
+        Program.game.baseIntegrity = 100000;
         Assert.Equal(1, Program.game.days);
         Engine.Run(59.9f);
         Assert.Equal(1, Program.game.days);
