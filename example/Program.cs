@@ -81,7 +81,7 @@ public static class Program
         Console.WriteLine($"Player {player.transform.position} facing {player.transform.forward} hp {player.hp} | aim {cam.hitPoint} target "
             + (cam.HasTarget() ? cam.GetEnemyTarget().transform.position.ToString() : "none"));
         foreach (var e in UnityEngine.Object.FindObjectsOfType<Enemy>())
-            Console.WriteLine($"Enemy {e.transform.position} hp {e.hp} | {string.Join(" ", e.enemyController.animator.triggers.TakeLast(3))}");
+            Console.WriteLine($"Enemy {e.transform.position} hp {e.hp}{(e.enemyController.animator.GetBool("IsAlive") ? "" : " dead")} | {string.Join(" ", e.enemyController.animator.triggers.TakeLast(3))}");
         foreach (var f in game.fires)
             Console.WriteLine(f.gameObject.name + (f.AlredyBuring ? $" burning {f.burnduration} s, intensity {f.burnIntensity}, {f.timesToOff} taps" : " out"));
     }
