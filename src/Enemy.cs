@@ -131,6 +131,7 @@ public class Enemy : MonoBehaviour{
       // Any hp at or below zero counts as dead, so with the default hp of 0 the first hit kills.
       if (hp <=0){
          GameController.Instance.AddEnemy();
+         StopAllCoroutines();
          enemyController.Die();
       }else{
          enemyController.GetHit();

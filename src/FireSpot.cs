@@ -74,13 +74,14 @@ public class FireSpot : MonoBehaviour
         timesToOff = 0;
         hasToComplette = 0;
         GameController.Instance.DeactivateSpot();
+        GameController.Instance.TrunOffButtonStatus(null);
         fireParticle.Stop();
         StopAllCoroutines();
     }
 
     IEnumerator Burn ()
     {
-        while (burnduration > 1)
+        while (burnduration > 0)
         {
             Debug.Log("!!!!!!!!! Burn !!!!!!!!!!!");
             GameController.Instance.ReduceIntegrity(burnIntensity);

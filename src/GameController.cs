@@ -129,7 +129,11 @@ public class GameController : MonoBehaviour
     [Button(ButtonSizes.Medium)]
     private void ForceBrun()
     {
-        fires[0].StartBurn();
+        if(!fires[0].AlredyBuring)
+        {
+            fires[0].StartBurn();
+            activesSpots += 1;
+        }
     }
 
     // =========================================

@@ -53,10 +53,10 @@ public class GameHudController : MonoBehaviour
     {
        if(spotToTrunOff != null)
         {
+            spotToTrunOff.ReduceTime();
             trunOffButonFill.maxFill = spotToTrunOff.hasToComplette;
             trunOffButonFill.UpdateValue(spotToTrunOff.timesToOff);
             trunOfftimes.UpdateValue(spotToTrunOff.timesToOff);
-            spotToTrunOff.ReduceTime();
         }
     }
 }

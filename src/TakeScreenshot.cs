@@ -41,6 +41,7 @@ public class TakeScreenshot : Debugger
     [Button(ButtonSizes.Medium)]
     void StartAutoMode ()
     {
+        StopMyCoroutine(RefreshCoroutine);
         RefreshCoroutine =  RepeatedlyAction(rate,Refresh);
         StartCoroutine(RefreshCoroutine);
     }
@@ -57,7 +58,7 @@ public class TakeScreenshot : Debugger
     [Button(ButtonSizes.Medium)]
     public void TakeShot ()
     {
-        string date = DateTime.Now.ToString("yyyy-MM-dd_hh-mm-ss");
+        string date = DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss");
         string filePath = "Assets/Screenshots/Screenshot-" + date + ".png";
 
         if (!File.Exists(filePath))

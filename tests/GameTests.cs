@@ -157,6 +157,15 @@ public class GameTests
         enemy.transform.position = new Vector3(30, 0, 30);
         Engine.Run(1);
         Assert.Equal(1, enemy.patrol.patrolMode);
+
+        // Killed just before its next hit, the enemy hurts the player no more.
+        enemy.transform.position = new Vector3(1, 0, 0);
+        for (int frame = 0; frame < 500 && hp == Program.player.hp; frame++) Engine.Frame();
+        Engine.Run(1.3f);
+        hp = Program.player.hp;
+        enemy.TakeDamage(enemy.hp);
+        Engine.Run(1.2f);
+        Assert.Equal(hp, Program.player.hp);
     }
 
     [Fact]
@@ -227,7 +236,7 @@ public class GameTests
         int intensity = fire.burnIntensity, duration = fire.burnduration;
         Engine.Run(5);
         Assert.Equal(300 - 2 * intensity * 6, Program.game.baseIntegrity);
-        Engine.Run(duration - 6.1f);
+        Engine.Run(duration - 5.1f);
         Assert.True(fire.AlredyBuring);
         Engine.Run(0.2f);
         Assert.False(fire.AlredyBuring || fire.fireParticle.isPlaying);
@@ -251,7 +260,7 @@ public class GameTests
     }
 
     [Fact]
-    public void TapsInTheAreaCountDownAndPutTheFireOutLeavingHidesTheButton()
+    public void TapsInTheAreaCountDownAndPutTheFireOutLeavingOrBurningOutHidesTheButton()
     {
         var fire = Program.game.fires[0];
         Program.Do("press Fire1 StartBurn");
@@ -272,6 +281,9 @@ public class GameTests
         Assert.True(Program.hud.trunOffButton.activeSelf);
         Program.player.transform.position = Vector3.zero;
         Engine.Run(0.1f);
+        Assert.False(Program.hud.trunOffButton.activeSelf);
+        Program.player.transform.position = Program.game.fires[1].transform.position;
+        Engine.Run(Program.game.fires[1].burnduration + 0.1f);
         Assert.False(Program.hud.trunOffButton.activeSelf);
     }
 
