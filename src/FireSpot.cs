@@ -110,7 +110,6 @@ public class FireSpot : MonoBehaviour
         if (timesToOff <= 0)
         {
             StopBurn();
-            GameController.Instance.TrunOffButtonStatus(null);
         }
     }
 }
