@@ -62,8 +62,7 @@ public class Enemy : MonoBehaviour{
               for (int i = 0; i < hitColliders.Length; i++){
                  var go = hitColliders[i].gameObject;
                  if (go.GetComponent<Player>() != null){
-                     Player target = go.GetComponent<Player>();
-                     playerTarget = target;
+                     playerTarget = go.GetComponent<Player>();
                  }
               }
 
