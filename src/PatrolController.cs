@@ -7,7 +7,7 @@ public class PatrolController : MonoBehaviour
     public NpcController npcController;
     #region Patrol
     public int currentWaypoint;
-    public UnityEngine.Transform[] wayPoints;
+    public Transform[] wayPoints;
     public int patrolMode = 1;
     #endregion
     // Start is called before the first frame update
@@ -35,7 +35,7 @@ public class PatrolController : MonoBehaviour
         }
     }
 
-    UnityEngine.Transform GetRamdomPos ()
+    Transform GetRamdomPos ()
     {
         int range = Random.Range(0, wayPoints.Length);
         return  wayPoints[range];
